@@ -14,9 +14,9 @@ DB=device_admin   # role, password and database; the same as the connection stri
 
 install() {
   command -v mono >/dev/null && command -v fastcgi-mono-server4 >/dev/null && command -v nginx >/dev/null \
-    && command -v pg_ctlcluster >/dev/null && return
+    && command -v pg_ctlcluster >/dev/null && command -v curl >/dev/null && return
   apt-get update -qq
-  DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete mono-fastcgi-server4 nginx-light postgresql >/dev/null
+  DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete mono-fastcgi-server4 nginx-light postgresql curl >/dev/null
 }
 
 database() {
@@ -28,7 +28,7 @@ database() {
     || "${psql[@]}" "psql -qc \"CREATE ROLE $DB LOGIN PASSWORD '$DB'\""
   [ "$("${psql[@]}" "psql -tAc \"SELECT 1 FROM pg_database WHERE datname = '$DB'\"")" = 1 ] \
     || "${psql[@]}" "createdb -O $DB $DB"
-  PGPASSWORD=$DB psql -q -h 127.0.0.1 -U $DB -d $DB -v ON_ERROR_STOP=1 -f db/schema.sql
+  PGPASSWORD=$DB PGOPTIONS="-c client_min_messages=warning" psql -q -h 127.0.0.1 -U $DB -d $DB -v ON_ERROR_STOP=1 -f db/schema.sql
 }
 
 start() {
