@@ -34,7 +34,7 @@ namespace Device_Admini_System.Tests
                 "Statistics/GetStorageWarnning?type=low", "Account/Error", "Account/Error404" };
             string[] titles = { "<h2>登录</h2>", "<h2>设备库存</h2>", "<h2>设备列表</h2>", "<h2>出入库</h2>", "<h2>租赁时长与金额</h2>",
                 "<h2>库存过高</h2>", "<h2>库存过低</h2>", "<h2>库存过高的设备</h2>", "<h2>库存过低的设备</h2>", "<h2>出错了</h2>", "<h2>页面不存在</h2>" };
-            Assert.Contains("<h2>登录</h2>", new Site().Get(pages[0]));
+            Assert.Contains(titles[0], new Site().Get(pages[0]));
             for (int i = 1; i < pages.Length; i++)
                 Assert.Contains(titles[i], site.Get(pages[i]));
             Assert.StartsWith("-> /Account/Error404", site.Get("Nowhere/Page"));

@@ -9,7 +9,7 @@ namespace Device_Admin.Bll
     /// </summary>
     public class DeviceInOutBll
     {
-        private const string Out = "出库";
+        internal const string In = "入库", Out = "出库";
 
         public Result<int, int> addDeviceInOutInfo(DeviceInOut record)
         {

@@ -29,9 +29,9 @@ namespace Device_Admin.Bll
             Min = double.MaxValue;
             foreach (DeviceInOut record in records)
             {
-                if (record.Behavior == "入库")
+                if (record.Behavior == DeviceInOutBll.In)
                     level += record.Num ?? 0;
-                else if (record.Behavior == "出库")
+                else if (record.Behavior == DeviceInOutBll.Out)
                     level -= record.Num ?? 0;
                 Max = Math.Max(Max, level);
                 Min = Math.Min(Min, level);
