@@ -3,6 +3,7 @@ using Device_Admin.EFModel;
 using Device_Admini_System.Model;
 using Newtonsoft.Json;
 using System;
+using System.Configuration;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Security;
@@ -55,7 +56,7 @@ namespace Device_Admini_System.Controllers
 
         public ActionResult Validate(string username, string password)
         {
-            if (username == "admin" && password == "admin")
+            if (username == ConfigurationManager.AppSettings["AdminUserName"] && password == ConfigurationManager.AppSettings["AdminPassword"])
             {
                 PlatUser user = new PlatUser()
                 {
