@@ -2,6 +2,7 @@ using System.Web;
 using System.Web.Http;
 using System.Web.Mvc;
 using System.Web.Routing;
+using System.Web.Security;
 
 namespace Device_Admini_System
 {
@@ -20,6 +21,9 @@ namespace Device_Admini_System
             WebApiConfig.Register(GlobalConfiguration.Configuration);
             FilterConfig.RegisterGlobalFilters(GlobalFilters.Filters);
             RouteConfig.RegisterRoutes(RouteTable.Routes);
+            // Mono loads the forms settings lazily: without this the first sign-in after a start gets a
+            // ticket with a timeout of zero, which expires at once.
+            FormsAuthentication.Initialize();
         }
     }
 }
