@@ -48,8 +48,7 @@ namespace Device_Admini_System.Controllers
         /// <returns></returns>
         public ActionResult GetDeviceAll()
         {
-            Result<List<Device_Admin.EFModel.Device>, int> result = null;
-            result = ServiceFactory.DeviceDeal.getDevice();
+            Result<List<Device_Admin.EFModel.Device>, int> result = ServiceFactory.DeviceDeal.getDevice();
             return Json(result.Data);
         }
 
@@ -60,7 +59,7 @@ namespace Device_Admini_System.Controllers
         /// <returns></returns>
         public ActionResult GetDevice(string key)
         {
-            Result<List<Device_Admin.EFModel.Device>, int> result = null;
+            Result<List<Device_Admin.EFModel.Device>, int> result;
             if (key == null || key.Trim() == "")
             {
                 result = ServiceFactory.DeviceDeal.getDevice();
@@ -253,8 +252,7 @@ namespace Device_Admini_System.Controllers
                 }
             }
             DataResult<List<DeviceInOutExt>, int> jsonDeviceInOut = new DataResult<List<DeviceInOutExt>, int>(deviceInoutList, OrderCount);
-            JsonResult temp= Json(jsonDeviceInOut);
-            return temp;
+            return Json(jsonDeviceInOut);
 
         }
 
@@ -313,8 +311,7 @@ namespace Device_Admini_System.Controllers
                 }
             }
             DataResult<List<DeviceInOutExt>, int> jsonDeviceInOut = new DataResult<List<DeviceInOutExt>, int>(deviceInoutList, OrderCount);
-            JsonResult temp = Json(jsonDeviceInOut);
-            return temp;
+            return Json(jsonDeviceInOut);
 
         }
         /// <summary>
@@ -394,8 +391,7 @@ namespace Device_Admini_System.Controllers
                 }
             }
             DataResult<List<Device_Admini_System.Model.DevicePeriodAmount>, int> jsonDeviceInOut = new DataResult<List<Device_Admini_System.Model.DevicePeriodAmount>, int>(deviceInoutList, OrderCount);
-            JsonResult temp = Json(jsonDeviceInOut);
-            return temp;
+            return Json(jsonDeviceInOut);
 
         }
         public ActionResult UpdateDevicePeriodAmount(string param)

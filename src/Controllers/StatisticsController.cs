@@ -15,10 +15,9 @@ namespace Device_Admini_System.Controllers
         public ActionResult GetAllStorage()
         {
             List<StorageExt> resStorage = new List<StorageExt>();
-            List<Device_Admin.EFModel.Device> devices = new List<Device_Admin.EFModel.Device>();
             // Every device is loaded and its statistics computed before paging, so cost grows with
             // the whole device count, not the page size.
-            devices = Device_Admin.Bll.ServiceFactory.DeviceDeal.getDevice().Data;
+            List<Device_Admin.EFModel.Device> devices = Device_Admin.Bll.ServiceFactory.DeviceDeal.getDevice().Data;
             foreach (var device in devices)
             {
                 double Max = 0;
@@ -73,8 +72,7 @@ namespace Device_Admini_System.Controllers
                 Total = total
             };
             // Without AllowGet this only answers POST requests; the other list actions allow GET.
-            var json = Json(obj);
-            return json;
+            return Json(obj);
         }
 
         /// <summary>

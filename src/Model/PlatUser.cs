@@ -30,7 +30,7 @@ namespace Device_Admini_System.Model
 
                 return JsonConvert.DeserializeObject<PlatUser>(ticket);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return null;
             }
