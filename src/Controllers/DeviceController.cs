@@ -71,29 +71,29 @@ namespace Device_Admini_System.Controllers
             //将服务端获取的参数保存到临时变量，用于之后操作
             string sortname = Request.Params["sortname"];
             string sortorder = Request.Params["sortorder"];
-            int count = System.Convert.ToInt32(Request.Params["page"]);
+            int page = System.Convert.ToInt32(Request.Params["page"]);
             //每页大小
             int pagesize = System.Convert.ToInt32(Request.Params["pagesize"]);
             //总数据量
             int OrderCount = result.Data.Count;
             //获取排序列表
-            IList<Device_Admin.EFModel.Device> adminsByOrderList;
+            IList<Device_Admin.EFModel.Device> devicesByOrderList;
             if (sortorder == "desc")
-                adminsByOrderList = result.Data.OrderByDescending(c => c.ID).ToList();
+                devicesByOrderList = result.Data.OrderByDescending(c => c.ID).ToList();
             else
                 //如果服务器端不判断排序方式的话，会导致默认只能按倒序排列
-                adminsByOrderList = result.Data.OrderBy(c => c.ID).ToList();
-            List<Device_Admin.EFModel.Device> adminsList = new List<Device_Admin.EFModel.Device>();
+                devicesByOrderList = result.Data.OrderBy(c => c.ID).ToList();
+            List<Device_Admin.EFModel.Device> devicePage = new List<Device_Admin.EFModel.Device>();
             for (int i = 0; i < OrderCount; i++)
             {
-                if (i >= (count - 1) * pagesize && i < (count) * pagesize)
+                if (i >= (page - 1) * pagesize && i < page * pagesize)
                 {
-                    adminsList.Add(adminsByOrderList[i]);
+                    devicePage.Add(devicesByOrderList[i]);
                 }
             }
-            DataResult<List<Device_Admin.EFModel.Device>, int> jsonAdmin = new DataResult<List<Device_Admin.EFModel.Device>, int>(adminsList, OrderCount);
+            DataResult<List<Device_Admin.EFModel.Device>, int> jsonDevice = new DataResult<List<Device_Admin.EFModel.Device>, int>(devicePage, OrderCount);
 
-            return Json(jsonAdmin);
+            return Json(jsonDevice);
         }
 
         /// <summary>
@@ -147,29 +147,29 @@ namespace Device_Admini_System.Controllers
             //将服务端获取的参数保存到临时变量，用于之后操作
             string sortname = Request.Params["sortname"];
             string sortorder = Request.Params["sortorder"];
-            int count = System.Convert.ToInt32(Request.Params["page"]);
+            int page = System.Convert.ToInt32(Request.Params["page"]);
             //每页大小
             int pagesize = System.Convert.ToInt32(Request.Params["pagesize"]);
             //总数据量
             int OrderCount = result.Data.Count;
             //获取排序列表
-            IList<Device_Admin.EFModel.DevicePlace> adminsByOrderList;
+            IList<Device_Admin.EFModel.DevicePlace> placesByOrderList;
             if (sortorder == "desc")
-                adminsByOrderList = result.Data.OrderByDescending(c => c.ID).ToList();
+                placesByOrderList = result.Data.OrderByDescending(c => c.ID).ToList();
             else
                 //如果服务器端不判断排序方式的话，会导致默认只能按倒序排列
-                adminsByOrderList = result.Data.OrderBy(c => c.ID).ToList();
-            List<Device_Admin.EFModel.DevicePlace> adminsList = new List<Device_Admin.EFModel.DevicePlace>();
+                placesByOrderList = result.Data.OrderBy(c => c.ID).ToList();
+            List<Device_Admin.EFModel.DevicePlace> placePage = new List<Device_Admin.EFModel.DevicePlace>();
             for (int i = 0; i < OrderCount; i++)
             {
-                if (i >= (count - 1) * pagesize && i < (count) * pagesize)
+                if (i >= (page - 1) * pagesize && i < page * pagesize)
                 {
-                    adminsList.Add(adminsByOrderList[i]);
+                    placePage.Add(placesByOrderList[i]);
                 }
             }
-            DataResult<List<Device_Admin.EFModel.DevicePlace>, int> jsonAdmin = new DataResult<List<Device_Admin.EFModel.DevicePlace>, int>(adminsList, OrderCount);
+            DataResult<List<Device_Admin.EFModel.DevicePlace>, int> jsonPlace = new DataResult<List<Device_Admin.EFModel.DevicePlace>, int>(placePage, OrderCount);
 
-            return Json(jsonAdmin);
+            return Json(jsonPlace);
         }
 
         /// <summary>
@@ -231,7 +231,7 @@ namespace Device_Admini_System.Controllers
             //将服务端获取的参数保存到临时变量，用于之后操作
             string sortname = Request.Params["sortname"];
             string sortorder = Request.Params["sortorder"];
-            int count = System.Convert.ToInt32(Request.Params["page"]);
+            int page = System.Convert.ToInt32(Request.Params["page"]);
             //每页大小
             int pagesize = System.Convert.ToInt32(Request.Params["pagesize"]);
             //总数据量
@@ -243,15 +243,15 @@ namespace Device_Admini_System.Controllers
             else
                 //如果服务器端不判断排序方式的话，会导致默认只能按倒序排列
                 DeviceInoutsByOrderList = deviceInoutlist.OrderBy(c => c.ID).ToList();
-            List<DeviceInOutExt> deviceInoutList = new List<DeviceInOutExt>();
+            List<DeviceInOutExt> deviceInoutPage = new List<DeviceInOutExt>();
             for (int i = 0; i < OrderCount; i++)
             {
-                if (i >= (count - 1) * pagesize && i < (count) * pagesize)
+                if (i >= (page - 1) * pagesize && i < page * pagesize)
                 {
-                    deviceInoutList.Add(DeviceInoutsByOrderList[i]);
+                    deviceInoutPage.Add(DeviceInoutsByOrderList[i]);
                 }
             }
-            DataResult<List<DeviceInOutExt>, int> jsonDeviceInOut = new DataResult<List<DeviceInOutExt>, int>(deviceInoutList, OrderCount);
+            DataResult<List<DeviceInOutExt>, int> jsonDeviceInOut = new DataResult<List<DeviceInOutExt>, int>(deviceInoutPage, OrderCount);
             return Json(jsonDeviceInOut);
 
         }
@@ -290,7 +290,7 @@ namespace Device_Admini_System.Controllers
             //将服务端获取的参数保存到临时变量，用于之后操作
             string sortname = Request.Params["sortname"];
             string sortorder = Request.Params["sortorder"];
-            int count = System.Convert.ToInt32(Request.Params["page"]);
+            int page = System.Convert.ToInt32(Request.Params["page"]);
             //每页大小
             int pagesize = System.Convert.ToInt32(Request.Params["pagesize"]);
             //总数据量
@@ -302,15 +302,15 @@ namespace Device_Admini_System.Controllers
             else
                 //如果服务器端不判断排序方式的话，会导致默认只能按倒序排列
                 DeviceInoutsByOrderList = deviceInoutlist.OrderBy(c => c.ID).ToList();
-            List<DeviceInOutExt> deviceInoutList = new List<DeviceInOutExt>();
+            List<DeviceInOutExt> deviceInoutPage = new List<DeviceInOutExt>();
             for (int i = 0; i < OrderCount; i++)
             {
-                if (i >= (count - 1) * pagesize && i < (count) * pagesize)
+                if (i >= (page - 1) * pagesize && i < page * pagesize)
                 {
-                    deviceInoutList.Add(DeviceInoutsByOrderList[i]);
+                    deviceInoutPage.Add(DeviceInoutsByOrderList[i]);
                 }
             }
-            DataResult<List<DeviceInOutExt>, int> jsonDeviceInOut = new DataResult<List<DeviceInOutExt>, int>(deviceInoutList, OrderCount);
+            DataResult<List<DeviceInOutExt>, int> jsonDeviceInOut = new DataResult<List<DeviceInOutExt>, int>(deviceInoutPage, OrderCount);
             return Json(jsonDeviceInOut);
 
         }
@@ -322,8 +322,8 @@ namespace Device_Admini_System.Controllers
         public ActionResult DeleteDeviceInOut(string param)
         {
             List<int> arrID = new List<int>();
-            List<DeviceInOutExt> postDevice = (List<DeviceInOutExt>)JsonConvert.DeserializeObject(param, (typeof(List<DeviceInOutExt>)));
-            foreach (DeviceInOutExt item in postDevice)
+            List<DeviceInOutExt> postDeviceInOut = (List<DeviceInOutExt>)JsonConvert.DeserializeObject(param, (typeof(List<DeviceInOutExt>)));
+            foreach (DeviceInOutExt item in postDeviceInOut)
             {
                 arrID.Add(item.ID);
             }
@@ -349,10 +349,8 @@ namespace Device_Admini_System.Controllers
         }
         public ActionResult GetDevicePeriodAmount()
         {
-            List<Device_Admini_System.Model.DevicePeriodAmount> deviceInoutlist = new List<Device_Admini_System.Model.DevicePeriodAmount>();
-            Result<List<DeviceDetails>, int> result;
-           
-            result = ServiceFactory.DeviceDetailsDeal.getDeviceDetails();
+            List<Device_Admini_System.Model.DevicePeriodAmount> periodAmounts = new List<Device_Admini_System.Model.DevicePeriodAmount>();
+            Result<List<DeviceDetails>, int> result = ServiceFactory.DeviceDetailsDeal.getDeviceDetails();
             
             foreach (var item in result.Data)
             {
@@ -365,33 +363,33 @@ namespace Device_Admini_System.Controllers
                 entry.Mode = ServiceFactory.DeviceDeal.getOneDevice(item.DeviceID.Value).Data.Mode;
                 entry.DeviceName = ServiceFactory.DeviceDeal.getOneDevice(item.DeviceID.Value).Data.Name;
                
-                deviceInoutlist.Add(entry);
+                periodAmounts.Add(entry);
             }
             //将服务端获取的参数保存到临时变量，用于之后操作
             string sortname = Request.Params["sortname"];
             string sortorder = Request.Params["sortorder"];
-            int count = System.Convert.ToInt32(Request.Params["page"]);
+            int page = System.Convert.ToInt32(Request.Params["page"]);
             //每页大小
             int pagesize = System.Convert.ToInt32(Request.Params["pagesize"]);
             //总数据量
-            int OrderCount = deviceInoutlist.Count;
+            int OrderCount = periodAmounts.Count;
             //获取排序列表
-            IList<Device_Admini_System.Model.DevicePeriodAmount> DeviceInoutsByOrderList;
+            IList<Device_Admini_System.Model.DevicePeriodAmount> PeriodAmountsByOrderList;
             if (sortorder == "desc")
-                DeviceInoutsByOrderList = deviceInoutlist.OrderByDescending(c => c.ID).ToList();
+                PeriodAmountsByOrderList = periodAmounts.OrderByDescending(c => c.ID).ToList();
             else
                 //如果服务器端不判断排序方式的话，会导致默认只能按倒序排列
-                DeviceInoutsByOrderList = deviceInoutlist.OrderBy(c => c.ID).ToList();
-            List<Device_Admini_System.Model.DevicePeriodAmount> deviceInoutList = new List<Device_Admini_System.Model.DevicePeriodAmount>();
+                PeriodAmountsByOrderList = periodAmounts.OrderBy(c => c.ID).ToList();
+            List<Device_Admini_System.Model.DevicePeriodAmount> periodAmountPage = new List<Device_Admini_System.Model.DevicePeriodAmount>();
             for (int i = 0; i < OrderCount; i++)
             {
-                if (i >= (count - 1) * pagesize && i < (count) * pagesize)
+                if (i >= (page - 1) * pagesize && i < page * pagesize)
                 {
-                    deviceInoutList.Add(DeviceInoutsByOrderList[i]);
+                    periodAmountPage.Add(PeriodAmountsByOrderList[i]);
                 }
             }
-            DataResult<List<Device_Admini_System.Model.DevicePeriodAmount>, int> jsonDeviceInOut = new DataResult<List<Device_Admini_System.Model.DevicePeriodAmount>, int>(deviceInoutList, OrderCount);
-            return Json(jsonDeviceInOut);
+            DataResult<List<Device_Admini_System.Model.DevicePeriodAmount>, int> jsonPeriodAmount = new DataResult<List<Device_Admini_System.Model.DevicePeriodAmount>, int>(periodAmountPage, OrderCount);
+            return Json(jsonPeriodAmount);
 
         }
         public ActionResult UpdateDevicePeriodAmount(string param)
